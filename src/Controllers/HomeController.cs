@@ -1,0 +1,228 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using TermProject_Ead.Models;
+
+namespace TermProject_Ead.Controllers
+{
+    public class HomeController : Controller
+    {
+        Iuser repo;
+        Database1Entities cd = new Database1Entities();
+
+        public HomeController(Iuser u)
+        {
+            repo = u;
+        }
+
+        public ActionResult Index()
+        {
+            return View("Signin");
+        }
+
+        public JsonResult CheckUserName()
+        {
+            var userName = Request["UserName"];
+
+            var users = from m in cd.Users
+                        where m.email == userName
+                        select m;
+
+            int count = users.Count();
+
+            if (count > 0)
+            {
+                return Json(true, JsonRequestBehavior.AllowGet);
+            }
+            return Json(false, JsonRequestBehavior.AllowGet);
+
+        }
+
+        public ActionResult Signup()
+        {
+            return View();
+        }
+
+        public ActionResult Signin(UserValidation u)
+        {
+            if (ModelState.IsValid)
+            {
+                TermProject_Ead.Models.UserShare us = new UserShare();
+                var check=cd.Users.Where(l => l.email == u.email && l.password == u.password).FirstOrDefault();
+                if (check != null)
+                {
+                    var user = cd.Users.Where(y=>y.email==u.email && y.password==u.password).First();
+                    if (user.email == u.email && user.password == u.password)
+                    {
+                        us.User = user;
+
+                        IQueryable<TermProject_Ead.Models.User> result = from usr in cd.Users
+                                                                         join s1 in cd.Shares on usr.Id equals s1.fid
+                                                                         where usr.Id == user.Id
+                                                                         select usr;
+                        foreach (TermProject_Ead.Models.User found in result)
+                        {
+                            us.User = found;
+                            us.Share = found.Shares;
+                        }
+
+                        return View("Display", us);
+                    }
+                    else
+                    {
+                        return RedirectToAction("Signin");
+                    }
+                }
+                else
+                {
+                    return View(u);
+                }
+            }
+            else
+            {
+                return View("Signin");
+            }
+            
+        }
+
+        [HttpPost]
+
+        public ActionResult SaveData(User u)
+        {
+            if (ModelState.IsValid)
+            {
+                repo.save(u);
+                return View("Signin");
+            }
+            else
+            {
+                return View("Signup",u);
+
+            }
+        }
+
+        public ActionResult Display(User model)
+        {
+            return View(model);
+        }
+
+         public ActionResult FileUpload(UserShare u)
+        {
+            string myEmail = u.User.email;
+            TermProject_Ead.Models.User foundUser = cd.Users.First(y => y.email.Equals(myEmail));
+            for (int i = 0; i < Request.Files.Count; i++)
+            {
+                string fileName = System.IO.Path.GetFileName(Request.Files[i].FileName);
+                HttpPostedFileBase file = Request.Files[i];
+                file.SaveAs(Server.MapPath("~/images/" + fileName));
+
+                foundUser.imageurl = fileName;
+            }
+            cd.SaveChanges();
+
+            IQueryable<TermProject_Ead.Models.User> result = from usr in cd.Users
+                                                             join s1 in cd.Shares on usr.Id equals s1.fid
+                                                             select usr;
+            if (result != null)
+            {
+                foreach(TermProject_Ead.Models.User user in result)
+                {
+                    u.User = user;
+                    u.Share = user.Shares;
+                    
+                }
+            }
+            return View("Display",u);
+        }
+
+        public ActionResult Sharefile(UserShare us)
+        {
+           
+                string text = Request["textarea"];
+
+                //file upload for sharing image!
+
+                string fileName2 = "";
+
+                for (int i = 0; i < Request.Files.Count; i++)
+                {
+                    fileName2 = System.IO.Path.GetFileName(Request.Files[i].FileName);
+                    HttpPostedFileBase file = Request.Files[i];
+                    file.SaveAs(Server.MapPath("~/images2/" + fileName2));
+                    
+                }
+               
+                TermProject_Ead.Models.Share share = new TermProject_Ead.Models.Share();
+                
+                share.fid = us.User.Id;
+                share.text = text;
+                share.image = fileName2;
+                cd.Shares.Add(share);
+                cd.SaveChanges();
+            
+
+            IQueryable<TermProject_Ead.Models.User> result = from usr in cd.Users
+                                                             join s1 in cd.Shares on usr.Id equals s1.fid
+                                                             where usr.Id == us.User.Id
+                                                             select usr;
+            if (result != null)
+            {
+                foreach (TermProject_Ead.Models.User user in result)
+                {
+                    us.User = user;
+                    us.Share = user.Shares;
+
+                }
+            }
+            return View("Display",us);
+
+        }
+        public ActionResult MyMethod(string id)
+        {
+            int val = Convert.ToInt32(id);
+            TermProject_Ead.Models.UserShare u = new UserShare();
+            TermProject_Ead.Models.User user = cd.Users.Find(val);
+            u.User = user;
+            u.Share = user.Shares;
+
+            return View("Display", u);
+        }
+
+
+        public ActionResult Search(UserShare us)
+        {
+            var ouruser = cd.Users.Where(l => l.Id == us.User.Id).FirstOrDefault();
+            string searchTerm = Request["q"];
+
+            var grab = cd.Users.Where(l => l.first == searchTerm).FirstOrDefault();
+
+            if (grab != null)
+            {
+                ViewBag.PID = us.User.Id;
+                return View("Search", grab);
+               
+            }
+
+            return View("Display",us);
+        }
+
+        public ActionResult Delete(string id)
+    {
+            int val = Convert.ToInt32(id);
+            var remove = cd.Shares.Find(val);
+            int? fid = remove.fid;
+
+            cd.Shares.Remove(remove);
+            cd.SaveChanges();
+
+            var user = cd.Users.Find(fid);
+
+            TermProject_Ead.Models.UserShare u = new UserShare();
+            u.User = user;
+            u.Share = user.Shares;
+
+            return View("Display",u);
+        }
+    }
+}
