@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="TermProject_Ead.MvcApplication" Language="C#" %>
