@@ -15,6 +15,19 @@ n=$RANDOM$RANDOM a=Ann$n b=Bob$n
 img=$(mktemp); echo "picture $n" > $img
 
 check "GET / shows the sign-in form" 'action="/Home/Signin"' "$(curl -s $site/)"
+page=$(curl -s -d "first=$a&last=Lee&email=$a@x.org&password=pw" $site/Home/SaveData)
+check "sign up shows the sign-in page" 'Sign in</h2>' "$page"
+curl -s -d "first=$b&last=Lee&email=$b@x.org&password=pw" $site/Home/SaveData > /dev/null
+page=$(curl -s -d "last=Lee&email=c$n@x.org&password=pw" $site/Home/SaveData)
+check "sign up without first name shows its message" 'The first field is required' "$page"
+check "email check: registered" true "$(curl -s "$site/Home/CheckUserName?UserName=$a@x.org")"
+check "email check: unknown, nothing stored" false "$(curl -s "$site/Home/CheckUserName?UserName=c$n@x.org")"
+page=$(curl -s -d "email=$a@x.org&password=pw" $site/Home/Signin)
+check "sign in shows the profile" "<h2>$a Lee</h2>" "$page"
+id=$(sed -n 's/.*name="User.Id" type="hidden" value="\([0-9]*\)".*/\1/p' <<<"$page" | head -1)
+check "wrong password keeps the email" "value=\"$a@x.org\"" "$(curl -s -d "email=$a@x.org&password=no" $site/Home/Signin)"
+check "empty sign in shows both messages" 'required.*must not Empty' "$(curl -s -d 'email=&password=' $site/Home/Signin)"
+
 
 rm -f $img
 echo "$passed passed, $failed failed"
