@@ -28,6 +28,19 @@ id=$(sed -n 's/.*name="User.Id" type="hidden" value="\([0-9]*\)".*/\1/p' <<<"$pa
 check "wrong password keeps the email" "value=\"$a@x.org\"" "$(curl -s -d "email=$a@x.org&password=no" $site/Home/Signin)"
 check "empty sign in shows both messages" 'required.*must not Empty' "$(curl -s -d 'email=&password=' $site/Home/Signin)"
 
+page=$(curl -s -F "User.email=$a@x.org" -F "picture=@$img;filename=p$n.gif" $site/Home/FileUpload)
+check "upload shows the new picture" "<h2>$a Lee</h2>.*src=\"/images/p$n.gif\"" "$page"
+check "the picture is served" "picture $n" "$(curl -s $site/images/p$n.gif)"
+page=$(curl -s -F "User.Id=$id" -F "textarea=hello $n" -F "image=@$img;filename=s$n.gif" $site/Home/Sharefile)
+check "share shows text and image" "hello $n.*src=\"/images2/s$n.gif\"" "$page"
+page=$(curl -s -F "User.Id=$id" -F "textarea=plain $n" $site/Home/Sharefile)
+check "share without image" "plain $n" "$page"
+share=$(tr -d '\n' <<<"$page" | grep -o "plain $n</p> *<p><a href=\"/Home/Delete/[0-9]*" | grep -o '[0-9]*$')
+check "delete removes the share" "<h2>$a Lee</h2>.*hello $n" "$(curl -s $site/Home/Delete/$share)" "plain $n"
+check "a profile shows name and shares" "<h2>$a Lee</h2>.*hello $n" "$(curl -s $site/Home/MyMethod/$id)"
+page=$(curl -s -d "User.Id=$id&q=$b" $site/Home/Search)
+check "search finds a person" "<h2>$b Lee</h2>.*MyMethod/[0-9]*\">Open.*MyMethod/$id\"" "$page"
+check "search for nobody shows one's own profile" "<h2>$a Lee</h2>.*hello $n" "$(curl -s -d "User.Id=$id&q=x$n" $site/Home/Search)"
 
 rm -f $img
 echo "$passed passed, $failed failed"

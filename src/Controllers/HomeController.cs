@@ -120,9 +120,11 @@ namespace TermProject_Ead.Controllers
                 foundUser.imageurl = fileName;
             }
             cd.SaveChanges();
+            u.User = foundUser;
 
             IQueryable<TermProject_Ead.Models.User> result = from usr in cd.Users
                                                              join s1 in cd.Shares on usr.Id equals s1.fid
+                                                             where usr.Id == foundUser.Id
                                                              select usr;
             if (result != null)
             {
@@ -204,7 +206,7 @@ namespace TermProject_Ead.Controllers
                
             }
 
-            return View("Display",us);
+            return View("Display", new UserShare { User = ouruser, Share = ouruser.Shares });
         }
 
         public ActionResult Delete(string id)
