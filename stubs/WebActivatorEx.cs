@@ -1,7 +1,6 @@
 // Stand-in for the WebActivatorEx package, which no registry here serves: the two attributes the site
 // uses, and what runs the methods they name, before the application starts and when it shuts down.
 using System;
-using System.Web.Hosting;
 
 [assembly: System.Web.PreApplicationStartMethod(typeof(WebActivatorEx.ActivationManager), "Run")]
 
@@ -29,18 +28,12 @@ namespace WebActivatorEx
         }
     }
 
-    public class ActivationManager : IRegisteredObject
+    public static class ActivationManager
     {
         public static void Run()
         {
             Invoke(false);
-            HostingEnvironment.RegisterObject(new ActivationManager());
-        }
-
-        public void Stop(bool immediate)
-        {
-            Invoke(true);
-            HostingEnvironment.UnregisterObject(this);
+            AppDomain.CurrentDomain.DomainUnload += (sender, e) => Invoke(true);
         }
 
         private static void Invoke(bool shutdown)
