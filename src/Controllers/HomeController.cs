@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Web;
+using System.Web.Helpers;
 using System.Web.Mvc;
 using TermProject_Ead.Models;
 
@@ -10,6 +11,7 @@ namespace TermProject_Ead.Controllers
     {
         Iuser repo;
         Database1Entities cd = new Database1Entities();
+        static string[] imageTypes = { ".jpg", ".jpeg", ".png", ".gif", ".bmp", ".webp" };
 
         public HomeController(Iuser u)
         {
@@ -49,11 +51,11 @@ namespace TermProject_Ead.Controllers
             if (ModelState.IsValid)
             {
                 TermProject_Ead.Models.UserShare us = new UserShare();
-                var check=cd.Users.Where(l => l.email == u.email && l.password == u.password).FirstOrDefault();
+                var check=cd.Users.Where(l => l.email == u.email).AsEnumerable().FirstOrDefault(l => Crypto.VerifyHashedPassword(l.password, u.password));
                 if (check != null)
                 {
-                    var user = cd.Users.Where(y=>y.email==u.email && y.password==u.password).First();
-                    if (user.email == u.email && user.password == u.password)
+                    var user = cd.Users.Where(y=>y.email==u.email && y.password==check.password).First();
+                    if (user.email == u.email && user.password == check.password)
                     {
                         us.User = user;
 
@@ -113,7 +115,12 @@ namespace TermProject_Ead.Controllers
             TermProject_Ead.Models.User foundUser = cd.Users.First(y => y.email.Equals(myEmail));
             for (int i = 0; i < Request.Files.Count; i++)
             {
-                string fileName = System.IO.Path.GetFileName(Request.Files[i].FileName);
+                string extension = System.IO.Path.GetExtension(Request.Files[i].FileName).ToLower();
+                if (!imageTypes.Contains(extension))
+                {
+                    continue;
+                }
+                string fileName = Guid.NewGuid() + extension;
                 HttpPostedFileBase file = Request.Files[i];
                 file.SaveAs(Server.MapPath("~/images/" + fileName));
 
@@ -149,7 +156,12 @@ namespace TermProject_Ead.Controllers
 
                 for (int i = 0; i < Request.Files.Count; i++)
                 {
-                    fileName2 = System.IO.Path.GetFileName(Request.Files[i].FileName);
+                    string extension = System.IO.Path.GetExtension(Request.Files[i].FileName).ToLower();
+                    if (!imageTypes.Contains(extension))
+                    {
+                        continue;
+                    }
+                    fileName2 = Guid.NewGuid() + extension;
                     HttpPostedFileBase file = Request.Files[i];
                     file.SaveAs(Server.MapPath("~/images2/" + fileName2));
                     
@@ -185,6 +197,10 @@ namespace TermProject_Ead.Controllers
             int val = Convert.ToInt32(id);
             TermProject_Ead.Models.UserShare u = new UserShare();
             TermProject_Ead.Models.User user = cd.Users.Find(val);
+            if (user == null)
+            {
+                return HttpNotFound();
+            }
             u.User = user;
             u.Share = user.Shares;
 
@@ -213,6 +229,10 @@ namespace TermProject_Ead.Controllers
     {
             int val = Convert.ToInt32(id);
             var remove = cd.Shares.Find(val);
+            if (remove == null)
+            {
+                return HttpNotFound();
+            }
             int? fid = remove.fid;
 
             cd.Shares.Remove(remove);

@@ -1,4 +1,5 @@
 using System.Web;
+using System.Web.Helpers;
 
 namespace TermProject_Ead.Models
 {
@@ -8,6 +9,7 @@ namespace TermProject_Ead.Models
         {
             using(Database1Entities cd=new Database1Entities())
             {
+                u.password = Crypto.HashPassword(u.password);
                 cd.Users.Add(u);
                 cd.SaveChanges();
             }
