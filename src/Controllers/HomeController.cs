@@ -31,9 +31,7 @@ namespace TermProject_Ead.Controllers
                         where m.email == userName
                         select m;
 
-            int count = users.Count();
-
-            if (count > 0)
+            if (users.Count() > 0)
             {
                 return Json(true, JsonRequestBehavior.AllowGet);
             }
@@ -111,8 +109,7 @@ namespace TermProject_Ead.Controllers
 
          public ActionResult FileUpload(UserShare u)
         {
-            string myEmail = u.User.email;
-            TermProject_Ead.Models.User foundUser = cd.Users.First(y => y.email.Equals(myEmail));
+            TermProject_Ead.Models.User foundUser = cd.Users.First(y => y.email.Equals(u.User.email));
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 string extension = System.IO.Path.GetExtension(Request.Files[i].FileName).ToLower();
@@ -194,9 +191,8 @@ namespace TermProject_Ead.Controllers
         }
         public ActionResult MyMethod(string id)
         {
-            int val = Convert.ToInt32(id);
             TermProject_Ead.Models.UserShare u = new UserShare();
-            TermProject_Ead.Models.User user = cd.Users.Find(val);
+            TermProject_Ead.Models.User user = cd.Users.Find(Convert.ToInt32(id));
             if (user == null)
             {
                 return HttpNotFound();
@@ -227,8 +223,7 @@ namespace TermProject_Ead.Controllers
 
         public ActionResult Delete(string id)
     {
-            int val = Convert.ToInt32(id);
-            var remove = cd.Shares.Find(val);
+            var remove = cd.Shares.Find(Convert.ToInt32(id));
             if (remove == null)
             {
                 return HttpNotFound();
